@@ -50,6 +50,9 @@ public class GolfTests
         float speed = 11 / 1.2f / MathF.Sqrt(41);    // power 11 towards (4, 5) from the ball
         Assert.Equal(4 * speed, v.x, 0.01);
         Assert.Equal(5 * speed - 9.81 / 50, v.y, 0.01);
+        Play(Tee + "mouse 40 500\nclick\n27\nclick\n1\n");    // up and to the left
+        v = Player.loop.GetComponent<Rigidbody2D>().velocity;
+        Assert.True(v.x < 0 && v.y > 0);
     }
 
     [Theory]

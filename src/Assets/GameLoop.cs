@@ -168,7 +168,7 @@ public class GameLoop : MonoBehaviour
         }
         else
         {
-            v = new Vector2( - currPower/powerCorrection * Mathf.Cos(currDeg*Mathf.PI/180), currPower/powerCorrection * Mathf.Sin(currDeg*Mathf.PI/180));
+            v = new Vector2( - currPower/powerCorrection * Mathf.Cos(currDeg*Mathf.PI/180), - currPower/powerCorrection * Mathf.Sin(currDeg*Mathf.PI/180));
         }
         GetComponent<Rigidbody2D>().velocity = v;
         currState = 0;
