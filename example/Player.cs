@@ -32,7 +32,6 @@ public static class Player
         }
         Part("PowSlide").AddComponent<Slider>();
         Part("target");
-        Field("iniY").SetValue(loop, -5f);
         typeof(GameLoop).GetMethod("Start", Private).Invoke(loop, null);
     }
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class GameLoop : MonoBehaviour
 {
     [SerializeField] private float iniX = -4;
-    [SerializeField] private float iniY = -10;
+    [SerializeField] private float iniY = -5;
     [SerializeField] private int par = 6;
     [SerializeField] private int framesThresh = 10;
     [SerializeField] private float powerCorrection = 1.2f;
