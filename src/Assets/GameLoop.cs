@@ -118,8 +118,7 @@ public class GameLoop : MonoBehaviour
         target.transform.position = Input.mousePosition;
         GetComponent<LineRenderer>().SetPosition(0,transform.position);
        
-        Vector3 k = new Vector3(0,0,1);
-        GetComponent<LineRenderer>().SetPosition(1,mousePos+k);
+        GetComponent<LineRenderer>().SetPosition(1,mousePos+new Vector3(0,0,1));
 
 
             if(mousePos.y >= transform.position.y)
