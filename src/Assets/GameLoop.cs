@@ -176,11 +176,9 @@ public class GameLoop : MonoBehaviour
     private bool checkIsMoving()
     {
         Vector2 zero = new Vector2(0,0);
-        Vector2 next = new Vector2(0,0);
         for(int i=0; i<framesThresh; i++)
         {
-            next = gameObject.GetComponent<Rigidbody2D>().velocity;
-            if(next != zero)
+            if(GetComponent<Rigidbody2D>().velocity != zero)
             {
                 Debug.Log("STILL MOVING!!");
                 return true;
